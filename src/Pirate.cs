@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Attacks any defender it touches; unlike Fox it never jumps gravestones.
+/// </summary>
+public class pirate : MonoBehaviour
+{
+    public void OnTriggerEnter2D(Collider2D collision)
+    {
+        GameObject otherattacker = collision.gameObject;
+        if (otherattacker.GetComponent<Defender>())
+        {
+            GetComponent<Attacker>().attack(otherattacker);
+        }
+    }
+}
