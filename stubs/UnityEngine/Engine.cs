@@ -55,8 +55,9 @@ public static class Engine
     public static void Click(Vector3 screen)
     {
         Input.mousePosition = screen;
-        if (!Camera.main) { return; }
-        Vector3 world = Camera.main.ScreenToWorldPoint(screen);
+        Camera camera = Camera.main;
+        if (!camera) { return; }
+        Vector3 world = camera.ScreenToWorldPoint(screen);
         foreach (Collider2D box in Object.FindObjectsOfType<Collider2D>())
         {
             if (box.Reaches(world, default)) { box.gameObject.SendMessage("OnMouseDown"); }
