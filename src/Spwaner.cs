@@ -12,7 +12,7 @@ public class Spwaner : MonoBehaviour
     [SerializeField] float maxSpawnDelay = 5f;
     [SerializeField] Attacker[] pirate;
 
-    bool spwan = true;
+    bool spawn = true;
 
     void Start()
     {
@@ -21,7 +21,7 @@ public class Spwaner : MonoBehaviour
     
     IEnumerator spawner()
     {
-        while (spwan)
+        while (spawn)
         {
             // Random.Range with floats picks within min..max, e.g. 1 to 5 seconds.
             yield return new WaitForSeconds(Random.Range(minSpawnDelay,maxSpawnDelay));

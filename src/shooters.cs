@@ -35,8 +35,8 @@ public class shooters : MonoBehaviour
     public void SetLaneSpawner()
     {
         // Lane match needs identical y; a defender slightly off-grid finds no spawner.
-        Spwaner[] spwaners = FindObjectsOfType<Spwaner>();
-        foreach (Spwaner sp in spwaners)
+        Spwaner[] spawners = FindObjectsOfType<Spwaner>();
+        foreach (Spwaner sp in spawners)
         {
             if (Mathf.Abs(sp.transform.position.y - transform.position.y) <= Mathf.Epsilon)
             {
