@@ -16,7 +16,7 @@ public class Spwaner : MonoBehaviour
 
     void Start()
     {
-        StartCoroutine((spawner()));
+        StartCoroutine(spawner());
     }
     
     IEnumerator spawner()
@@ -37,7 +37,7 @@ public class Spwaner : MonoBehaviour
     }
     void Spawn(Attacker incomingAttacker)
     {
-        Attacker newattacker = Instantiate(incomingAttacker, transform.position, Quaternion.identity) as Attacker;
+        Attacker newattacker = Instantiate(incomingAttacker, transform.position, Quaternion.identity);
         newattacker.transform.parent = transform;
     }
 }

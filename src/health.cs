@@ -30,7 +30,7 @@ public class health : MonoBehaviour
     void deathtriggervfx()
     {
         if (!particleVfx) {return;}
-        GameObject vifx = Instantiate(particleVfx, transform.position, Quaternion.identity) as GameObject;
+        GameObject vifx = Instantiate(particleVfx, transform.position, Quaternion.identity);
         // The effect is removed after 0.1 seconds regardless of its own length.
         Destroy(vifx, 0.1f);
     }
