@@ -46,7 +46,7 @@ public class Attacker : MonoBehaviour
         health health = currentTarget.GetComponent<health>();
         if (health)
         {
-            health.damagedealer(damage);
+            health.TakeDamage(damage);
         }
     }
 }

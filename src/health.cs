@@ -17,7 +17,7 @@ public class health : MonoBehaviour
     }
 
     //pirate take damge for collison
-    public void damagedealer(int damage)
+    public void TakeDamage(int damage)
     {
         piratehealth -=damage;
         if (piratehealth <= 0)
@@ -30,8 +30,8 @@ public class health : MonoBehaviour
     void deathtriggervfx()
     {
         if (!particleVfx) {return;}
-        GameObject vifx = Instantiate(particleVfx, transform.position, Quaternion.identity);
+        GameObject vfx = Instantiate(particleVfx, transform.position, Quaternion.identity);
         // The effect is removed after 0.1 seconds regardless of its own length.
-        Destroy(vifx, 0.1f);
+        Destroy(vfx, 0.1f);
     }
 }

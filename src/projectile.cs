@@ -27,11 +27,11 @@ public class projectile : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        health otherattacker = collision.GetComponent<health>();
-        Attacker otherpiratetype = collision.GetComponent<Attacker>();
-        if (otherattacker && otherpiratetype)
+        health otherhealth = collision.GetComponent<health>();
+        Attacker otherattacker = collision.GetComponent<Attacker>();
+        if (otherhealth && otherattacker)
         {
-            otherattacker.damagedealer(damage);
+            otherhealth.TakeDamage(damage);
             // Destroyed on the first valid hit, so one projectile damages one attacker.
             Destroy(gameObject);           
         }
