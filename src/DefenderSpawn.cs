@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DefenderSpawn : MonoBehaviour
 {
-    Defender hero;
+    Defender selectedDefender;
 
     void OnMouseDown()
     {
@@ -11,7 +11,7 @@ public class DefenderSpawn : MonoBehaviour
 
     public void SetSelectedDefender(Defender defendertoselect)
     {
-        hero = defendertoselect;
+        selectedDefender = defendertoselect;
     }
 
     /// <summary>
@@ -20,8 +20,8 @@ public class DefenderSpawn : MonoBehaviour
     /// </summary>
     public void AttempttoplacedefenderAt(Vector2 gridpos)
     {
-        if (!hero) { return; }
-        int defendercost = hero.DollarCost();
+        if (!selectedDefender) { return; }
+        int defendercost = selectedDefender.DollarCost();
         Dollardisplay dollardisplay = FindObjectOfType<Dollardisplay>();
         if (dollardisplay.HaveEnoughMoney(defendercost))
         {
@@ -41,14 +41,14 @@ public class DefenderSpawn : MonoBehaviour
     /// <summary>
     /// Rounds to whole world units, e.g. (2.4, 3.6) becomes (2, 4), so cells are one unit wide.
     /// </summary>
-    Vector2 SnapTogrid(Vector2 convert)
+    Vector2 SnapTogrid(Vector2 worldpos)
     {
-        float newX = Mathf.RoundToInt(convert.x);
-        float newY = Mathf.RoundToInt(convert.y);
+        float newX = Mathf.RoundToInt(worldpos.x);
+        float newY = Mathf.RoundToInt(worldpos.y);
         return new Vector2(newX, newY);
     }
     void SpawnDefender(Vector2 position)
     {
-        Instantiate(hero, position, transform.rotation);
+        Instantiate(selectedDefender, position, transform.rotation);
     }
 }

@@ -7,10 +7,10 @@ public class pirate : MonoBehaviour
 {
     public void OnTriggerEnter2D(Collider2D collision)
     {
-        GameObject otherattacker = collision.gameObject;
-        if (otherattacker.GetComponent<Defender>())
+        GameObject other = collision.gameObject;
+        if (other.GetComponent<Defender>())
         {
-            GetComponent<Attacker>().attack(otherattacker);
+            GetComponent<Attacker>().attack(other);
         }
     }
 }
